@@ -5,7 +5,6 @@ namespace Dynamics.AX.Application.Tests
     using System.IO;
     using System.Linq;
     using Microsoft.Data.Sqlite;
-    using Microsoft.Dynamics.Ax.Xpp;
     using Xunit;
 
     // Each test runs the script from the start on a new database made from stubs/schema.sql.
