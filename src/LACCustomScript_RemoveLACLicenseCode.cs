@@ -150,22 +150,17 @@ namespace Dynamics.AX.Application
             public static void mainCoC(LACCustomScript_RemoveLACLicenseCode instance, Args arg0)
             {
                 System.Collections.Generic.Stack<int> paramList = LACCustomScript_RemoveLACLicenseCode.getMainParameterStack();
-                System.Collections.Generic.Stack<int> local_paramList = paramList;
-                if (paramList != null && mainList != null && local_paramList.Count != 0)
+                if (paramList != null && mainList != null && paramList.Count != 0)
                 {
                     int listIndex;
-                    if ((listIndex = local_paramList.Peek()) < mainList.Count)
+                    if ((listIndex = paramList.Peek()) < mainList.Count)
                     {
                         mainDelegate nextHandlerInChain = mainList[listIndex];
-                        
-                        Args parm0 = arg0;
 
-                        System.Collections.Generic.Stack<int> local_paramList2 = local_paramList;
-                        
-                        local_paramList2.Pop();
-                        local_paramList2.Push(listIndex + 1);
-                        
-                        nextHandlerInChain(parm0);
+                        paramList.Pop();
+                        paramList.Push(listIndex + 1);
+
+                        nextHandlerInChain(arg0);
                         return;
                     }
                 }
