@@ -95,11 +95,11 @@ namespace Dynamics.AX.Application
         {
             get
             {
-                return CastHelper.ToBoolean(XppSessionStaticVariableHelper.GetObjectInSession(XppSessionStaticVariableHelper.GetKey((Int64)typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, (Int64)1)));
+                return CastHelper.ToBoolean(XppSessionStaticVariableHelper.GetObjectInSession(XppSessionStaticVariableHelper.GetKey(typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, 1)));
             }
             set
             {
-                XppSessionStaticVariableHelper.SetObjectInSession(XppSessionStaticVariableHelper.GetKey((Int64)typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, (Int64)1), value);
+                XppSessionStaticVariableHelper.SetObjectInSession(XppSessionStaticVariableHelper.GetKey(typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, 1), value);
             }
         }
 
@@ -524,7 +524,7 @@ namespace Dynamics.AX.Application
 
                 while (sysConfig.NextRec())
                 {
-                    if (TrueFalseHelper.TrueFalse((XppObjectBase)new DictLicenseCode(sysConfig.id).VerifyKernelClass()))
+                    if (TrueFalseHelper.TrueFalse(new DictLicenseCode(sysConfig.id).VerifyKernelClass()))
                     {
                         continue;
                     }
@@ -589,14 +589,14 @@ namespace Dynamics.AX.Application
         public static System.Collections.Generic.Stack<int> getMainParameterStack()
         {
             __InitStaticFields();
-            return (System.Collections.Generic.Stack<int>)XppSessionStaticVariableHelper.GetObjectInSession(XppSessionStaticVariableHelper.GetKey((Int64)typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, (Int64)2));
+            return (System.Collections.Generic.Stack<int>)XppSessionStaticVariableHelper.GetObjectInSession(XppSessionStaticVariableHelper.GetKey(typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, 2));
         }
 
         [System.Runtime.CompilerServices.SpecialName]
         public static void setMainParameterStack(System.Collections.Generic.Stack<int> value)
         {
             __InitStaticFields();
-            XppSessionStaticVariableHelper.SetObjectInSession(XppSessionStaticVariableHelper.GetKey((Int64)typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, (Int64)2), value);
+            XppSessionStaticVariableHelper.SetObjectInSession(XppSessionStaticVariableHelper.GetKey(typeof(LACCustomScript_RemoveLACLicenseCode).TypeHandle.Value, 2), value);
         }
     }
 }
