@@ -202,28 +202,28 @@ namespace Dynamics.AX.Application
                     guard.PushPrefix("Running custom script: LACCustomScript_RemoveLACLicenseCode");
 
                     Dictionary dictionary = ((Dictionary)new Dictionary().VerifyKernelClass());
-                    int licenseCodeIdFromMetadata = dictionary.Licensecodename2id(LicenseCodeName);
+                    int licenseCodeId = dictionary.Licensecodename2id(LicenseCodeName);
                     int nbDeletedAccessCodeRecords = 0;
 
-                    if (licenseCodeIdFromMetadata != 0)
+                    if (licenseCodeId != 0)
                     {
-                        Global.info(PredefinedFunctions.strfmt(@"License code ""%1"" exists in metadata, id: %2.", new object[] { LicenseCodeName, licenseCodeIdFromMetadata }));
+                        Global.info(PredefinedFunctions.strfmt(@"License code ""%1"" exists in metadata, id: %2.", new object[] { LicenseCodeName, licenseCodeId }));
                     }
                     else
                     {
                         Global.info(PredefinedFunctions.strfmt(@"License code ""%1"" does not exist in metadata (removed in LAC 7.4.0).", new object[] { LicenseCodeName }));
 
-                        licenseCodeIdFromMetadata = LACCustomScript_RemoveLACLicenseCode.findLicenseCodeIdFromKernelTable(LicenseCodeName);
+                        licenseCodeId = LACCustomScript_RemoveLACLicenseCode.findLicenseCodeIdFromKernelTable(LicenseCodeName);
 
-                        if (licenseCodeIdFromMetadata != 0)
+                        if (licenseCodeId != 0)
                         {
-                            Global.info(PredefinedFunctions.strfmt(@"License code ""%1"" found in kernel table %2, id: %3.", new object[] { LicenseCodeName, LicenseCodeIdTableName, licenseCodeIdFromMetadata }));
+                            Global.info(PredefinedFunctions.strfmt(@"License code ""%1"" found in kernel table %2, id: %3.", new object[] { LicenseCodeName, LicenseCodeIdTableName, licenseCodeId }));
                         }
                     }
 
-                    if (licenseCodeIdFromMetadata != 0)
+                    if (licenseCodeId != 0)
                     {
-                        nbDeletedAccessCodeRecords = LACCustomScript_RemoveLACLicenseCode.deleteAccessCodes(licenseCodeIdFromMetadata);
+                        nbDeletedAccessCodeRecords = LACCustomScript_RemoveLACLicenseCode.deleteAccessCodes(licenseCodeId);
                     }
                     else
                     {
